@@ -24,8 +24,8 @@ public class MejorarPoder : MonoBehaviour
 
     private IEnumerator GetNumGemas() {
         string recogerNombre = PlayerPrefs.GetString("jugador");
-        string postSacarGemas = "http://scores.example/sacarGemas.php";
-		string postMeterGemas = "http://scores.example/meterGemas.php";
+        string postSacarGemas = "http://marcador-nave.example/sacarGemas.php";
+		string postMeterGemas = "http://marcador-nave.example/meterGemas.php";
         Text textoGemas = GameObject.Find("TextoGemas").GetComponent<Text>();
         WWWForm form = new WWWForm();
         form.AddField("jugador", recogerNombre);
