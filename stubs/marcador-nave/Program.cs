@@ -4,6 +4,7 @@
 // El juego llega a él con http_proxy=http://127.0.0.1:5080, sin cambiar las direcciones de src/.
 WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
 builder.Logging.SetMinimumLevel(LogLevel.Warning);
+builder.Configuration["AllowedHosts"] = "marcador-nave.example";                    // Solo contesta por ese nombre
 WebApplication app = builder.Build();
 List<Jugador> jugadores = new List<Jugador>();
 
