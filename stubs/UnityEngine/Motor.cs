@@ -146,7 +146,7 @@ namespace UnityEngine
             catch (Exception e)
             {
                 e = e is TargetInvocationException ? e.InnerException : e;
-                Console.WriteLine("Excepción en un script: " + e.GetType().Name + ": " + e.Message + e.StackTrace?.Split('\n')[0]);
+                Console.WriteLine("Excepción en un script: " + e.GetType().Name + ": " + e.Message.Split('\n')[0] + e.StackTrace?.Split('\n').FirstOrDefault(l => l.Contains(".cs:")));
             }
         }
     }
