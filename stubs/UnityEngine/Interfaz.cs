@@ -108,7 +108,7 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            text = Networking.UnityWebRequest.Pedir(new HttpRequestMessage(HttpMethod.Get, url));
+            text = Networking.UnityWebRequest.Pedir(new HttpRequestMessage(HttpMethod.Get, url), out _);
         }
     }
 
@@ -124,6 +124,7 @@ namespace UnityEngine.Networking
         private static readonly HttpClient cliente = new HttpClient();
         private HttpRequestMessage peticion;
         public DownloadHandler downloadHandler = new DownloadHandler();
+        public string error;                                                        // Null si la petición llegó
 
         public static UnityWebRequest Post(string uri, WWWForm formData)
         {
@@ -132,14 +133,23 @@ namespace UnityEngine.Networking
 
         public AsyncOperation Send()                                                // Espera la respuesta, así las partidas se repiten igual
         {
-            downloadHandler.text = Pedir(peticion);
+            downloadHandler.text = Pedir(peticion, out error);
             return new AsyncOperation();
         }
 
-        internal static string Pedir(HttpRequestMessage peticion)
+        internal static string Pedir(HttpRequestMessage peticion, out string error)   // Como en el motor, un fallo de red no lanza: deja el texto vacío
         {
-            using HttpResponseMessage respuesta = cliente.Send(peticion);
-            return new StreamReader(respuesta.Content.ReadAsStream()).ReadToEnd();
+            error = null;
+            try
+            {
+                using HttpResponseMessage respuesta = cliente.Send(peticion);
+                return new StreamReader(respuesta.Content.ReadAsStream()).ReadToEnd();
+            }
+            catch (HttpRequestException e)
+            {
+                error = e.Message;
+                return "";
+            }
         }
     }
 
