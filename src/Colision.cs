@@ -47,7 +47,12 @@ public class Colision : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Post(postBuscarNombre, form);
         yield return www.Send();
 
-        gemas += int.Parse(www.downloadHandler.text);
+        int gemasGuardadas;
+        if (!int.TryParse(www.downloadHandler.text, out gemasGuardadas))                        // Sin las gemas del servidor no se pisan con las de la partida
+        {
+            yield break;
+        }
+        gemas += gemasGuardadas;
 
         form.AddField("gemas", gemas);
         www = UnityWebRequest.Post(postMeterGemas, form);

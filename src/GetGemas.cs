@@ -20,10 +20,14 @@ public class GetGemas : MonoBehaviour
 
         WWWForm form = new WWWForm();
         form.AddField("jugador", recogerNombre);
-        UnityWebRequest www = UnityWebRequest.Post(postSacarGemas, form);
+        using UnityWebRequest www = UnityWebRequest.Post(postSacarGemas, form);
         yield return www.Send();
 
-        int gemas = int.Parse(www.downloadHandler.text);
+        int gemas;
+        if (!int.TryParse(www.downloadHandler.text, out gemas))                                 // Sin conexión el texto llega vacío: no hay gemas que escribir
+        {
+            yield break;
+        }
         EscribirTextos(textoGemas, gemas);
     }
 

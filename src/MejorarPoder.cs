@@ -31,7 +31,10 @@ public class MejorarPoder : MonoBehaviour
         form.AddField("jugador", recogerNombre);
         UnityWebRequest www = UnityWebRequest.Post(postSacarGemas, form);
         yield return www.Send();
-        int gemas = int.Parse(www.downloadHandler.text);
+        int gemas;
+        if(!int.TryParse(www.downloadHandler.text, out gemas)) {
+            yield break;
+        }
         if(!textoCosteMejora.text.Equals("MAX")) {
             gemasMejora = int.Parse(textoCosteMejora.text);
         } else {

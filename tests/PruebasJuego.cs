@@ -21,10 +21,7 @@ public class PruebasJuego
 
     public PruebasJuego()
     {
-        TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
-        libre.Start();
-        proxy.Address = new Uri("http://127.0.0.1:" + ((IPEndPoint)libre.LocalEndpoint).Port);
-        libre.Stop();
+        proxy.Address = PuertoLibre();
         HttpClient.DefaultProxy = proxy;
         string[] argumentos = { "--urls", proxy.Address.ToString() };
         new Thread(() => Assembly.Load("marcador-nave").EntryPoint.Invoke(null, new object[] { argumentos })) { IsBackground = true }.Start();
@@ -34,6 +31,32 @@ public class PruebasJuego
         }
         PlayerPrefs.archivo = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
         NoDestruir.estadoMusica = null;                                             // Una aplicación nueva
+    }
+
+    private static Uri PuertoLibre()
+    {
+        TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
+        libre.Start();
+        Uri direccion = new Uri("http://127.0.0.1:" + ((IPEndPoint)libre.LocalEndpoint).Port);
+        libre.Stop();
+        return direccion;
+    }
+
+    private static string SinMarcador(Action jugar)                                // Juega sin conexión y devuelve lo que escribió el motor
+    {
+        proxy.Address = PuertoLibre();
+        TextWriter consola = Console.Out;
+        StringWriter escrito = new StringWriter();
+        Console.SetOut(escrito);
+        try
+        {
+            jugar();
+        }
+        finally
+        {
+            Console.SetOut(consola);
+        }
+        return escrito.ToString();
     }
 
     private static bool Responde()
@@ -127,6 +150,7 @@ public class PruebasJuego
         Jugador("Ana", 7);
         Ejemplo.Empezar("Juego");
         Assert.Equal("7", Texto("TextoGemas"));
+        Assert.DoesNotContain("Excepción", SinMarcador(() => Ejemplo.Tocar("Tienda")));
     }
 
     [Fact]
@@ -194,10 +218,8 @@ public class PruebasJuego
         Assert.Equal(2, PlayerPrefs.GetInt("gemas"));
     }
 
-    [Fact]
-    public void FinDeLaPartidaAlChocarConUnEnemigo()
+    private static void JugarHastaChocar()
     {
-        Jugador("Eva", 10);
         Ejemplo.Empezar("Jugar");
         for (int x = 0; x < 120 && GameObject.Find("PanelFin") == null; x++)
         {
@@ -205,8 +227,16 @@ public class PruebasJuego
         }
         Assert.NotNull(GameObject.Find("PanelFin"));
         Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void FinDeLaPartidaAlChocarConUnEnemigo()
+    {
+        Jugador("Eva", 10);
+        JugarHastaChocar();
         Assert.Equal((10 + PlayerPrefs.GetInt("gemas")).ToString(), Servidor("sacarGemas.php", "jugador", "Eva"));
         Assert.Equal("Eva;" + PlayerPrefs.GetInt("Best") + ";", Servidor("sacarPuntos.php"));
+        Assert.DoesNotContain("Excepción", SinMarcador(JugarHastaChocar));
     }
 
     private static GameObject EsperarMeteorito()                                    // Juega quitando los enemigos hasta que cae un meteorito
@@ -338,6 +368,8 @@ public class PruebasJuego
         Assert.Equal("100", Texto("CosteFuego"));
         Assert.True(GameObject.Find("Fuego1").GetComponent<Image>().enabled);
         Assert.False(GameObject.Find("Fuego2").GetComponent<Image>().enabled);
+        Assert.DoesNotContain("Excepción", SinMarcador(() => Ejemplo.Tocar("MejorarFuego")));
+        Assert.Equal(1, PlayerPrefs.GetInt("PoderFuego"));
     }
 
     [Fact]

@@ -102,9 +102,13 @@ namespace UnityEngine
         }
     }
 
-    public class WWW                                                                // GET; la corrutina sigue con la respuesta ya dentro
+    public class WWW : IDisposable                                                  // GET; la corrutina sigue con la respuesta ya dentro
     {
         public string text;
+
+        public void Dispose()
+        {
+        }
 
         public WWW(string url)
         {
@@ -119,7 +123,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest                                                    // Por el proxy por defecto de HttpClient (http_proxy)
+    public class UnityWebRequest : IDisposable                                      // Por el proxy por defecto de HttpClient (http_proxy)
     {
         private static readonly HttpClient cliente = new HttpClient();
         private HttpRequestMessage peticion;
@@ -135,6 +139,11 @@ namespace UnityEngine.Networking
         {
             downloadHandler.text = Pedir(peticion, out error);
             return new AsyncOperation();
+        }
+
+        public void Dispose()
+        {
+            peticion.Dispose();
         }
 
         internal static string Pedir(HttpRequestMessage peticion, out string error)   // Como en el motor, un fallo de red no lanza: deja el texto vacío
