@@ -33,6 +33,10 @@ public class BotonOK : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Post(postBuscarNombre, form);                                              // Web para sacar datos
         yield return www.Send();
 
+        if (www.error != null)                                                                                          // Sin conexión no se sabe si el nombre ya existe
+        {
+            yield break;
+        }
         nombreRecibido = www.downloadHandler.text;
         if (!nombreRecibido.ToLower().Equals(recogerNombre.ToLower()))                                                                       // Si los nombres son distintos
         {

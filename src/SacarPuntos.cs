@@ -16,8 +16,13 @@ public class SacarPuntos : MonoBehaviour
         segJugador      = GameObject.Find("TextSJ").GetComponent<Text>();                                            // Asignación de textos del     segundo lugar
         terJugador      = GameObject.Find("TextTJ").GetComponent<Text>();                                            // Asignación de textos del      tercer lugar
 
-        WWW www = new WWW("http://marcador-nave.example/sacarPuntos.php");                                      // Web para sacar datos
+        using WWW www = new WWW("http://marcador-nave.example/sacarPuntos.php");                                // Web para sacar datos
         yield return www;
+
+        if (www.text.Equals(string.Empty))                                                                           // Sin conexión o sin jugadores no hay datos
+        {
+            yield break;
+        }
 
         string[] textoConsulta = www.text.Remove(www.text.Length - 1, 1).Split(';');                                      // Datos de la base de datos sin el último caracter
                                                                                                                      // y diviendo por punto y coma.
