@@ -65,15 +65,7 @@ public class ControlNave : MonoBehaviour
 
     private float Velocidad()
     {
-        float velocidad = (System.Math.Abs(Input.acceleration.x) + System.Math.Abs(Input.acceleration.y - Input.acceleration.z / 2)) * 100f;
-        if (velocidad < 0)
-        {
-            return velocidad * -1f;
-        }
-        else
-        {
-            return velocidad;
-        }
+        return (System.Math.Abs(Input.acceleration.x) + System.Math.Abs(Input.acceleration.y - Input.acceleration.z / 2)) * 100f;
     }
 
 
