@@ -47,9 +47,9 @@ public class AparicionPoderes : MonoBehaviour
             pos.x = Random.Range(leftBound, rightBound);                    // El x va a ser desde el borde izquierdo al derecho.
             pos.y = Random.Range(topBound, bottomBound);                    // El y va entre el borde superior e inferior.
 
-            GameObject enemigoT = Instantiate(poderesComprados[Random.Range(0, poderesComprados.Count)], transform.position, transform.rotation);      // Le insertamos el poder que ha comprado el jugador para que aparezca.
+            GameObject poderT = Instantiate(poderesComprados[Random.Range(0, poderesComprados.Count)], transform.position, transform.rotation);      // Le insertamos el poder que ha comprado el jugador para que aparezca.
 
-            enemigoT.transform.localPosition = pos;
+            poderT.transform.localPosition = pos;
 
             tiempoOld = tiempo;
             
