@@ -48,7 +48,7 @@ public class BotonOK : MonoBehaviour
             PlayerPrefs.SetString("jugador", recogerNombre);                                                            // Asignar a su perfil el nombre dado
             PlayerPrefs.SetInt("PoderFuego", 0);                                                                        // Para asignarle los 3 poderes a valor 0
             PlayerPrefs.SetInt("PoderHielo", 0);
-            PlayerPrefs.SetInt("PoderRayo", 0); ;
+            PlayerPrefs.SetInt("PoderRayo", 0);
             panel.SetActive(false);                                                                                     // SetActive del panel a false para comenzar el juego
         }
         else if (nombreRecibido.Equals(string.Empty))                                                                       // Si no ha introducido nombre

@@ -29,7 +29,7 @@ public class NaveColisiona : MonoBehaviour
     //Si el poder no es un rayo, se destruye 2 segundos después
     private IEnumerator CrearFuegoHielo() {
         GameObject PoderClon;
-        PoderClon = Instantiate(poder, transform.position, transform.rotation) as GameObject;
+        PoderClon = Instantiate(poder, transform.position, transform.rotation);
         PoderClon.transform.localPosition = pos;
         col.enabled = false;
         sprite.enabled = false;
