@@ -1,4 +1,4 @@
-// Pruebas: una por trabajo de ../shared/JOBS.md, jugado como lo haría un jugador con el ejemplo,
+// Pruebas: una por cada cosa que hace el juego, jugada como lo haría un jugador con el ejemplo,
 // y después las ramas de las que dependen. Cada prueba arranca su propio stand-in del marcador
 // en un puerto libre, al que el juego llega por el proxy, y usa un archivo de preferencias nuevo.
 using System;
